@@ -1,0 +1,9 @@
+/// <summary>
+/// Character states: moving, dead, or none.
+/// </summary>
+public enum CharacterState
+{
+	Moveing,
+	Dead,
+	None
+}
