@@ -51,6 +51,8 @@ public static class Program
         Engine.Reset();
         Scenes.Register();
         Engine.Load(first);
+        // The first frame runs the new scene's Starts before any input reaches it.
+        Engine.Frame();
         return null;
     }
 
@@ -115,8 +117,8 @@ public static class Program
             default:
                 return $"not a command here: {line}\n{Commands}\n";
         }
-        // A scene loads at the end of the frame, so a button that loads one lets a frame pass.
-        if (w[0] == "start" || w[0] == "restart") Engine.Frame();
+        // A scene loads at the end of the frame, and its Starts run in the next one.
+        if (w[0] == "start" || w[0] == "restart") Engine.Run(0.04f);
         return Status();
     }
 

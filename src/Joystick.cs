@@ -17,7 +17,6 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
 
     protected virtual void Start()
     {
-        input = Vector2.zero;
     }
 
     public virtual void OnPointerDown(PointerEventData eventData)

@@ -41,15 +41,15 @@ public class SpellAttack : PlaySkill
 
     void SetGrade()
     {
+        // Cached here and read by SpellRotation when it next casts; level 2 at 150 gives 5 × 1.5 =
+        // 7.5. Set before the loop starts, as its first cast reads them at once.
+        currentDamage = damage[currentLevel] * ((float)player.DamagePercent / 100f);
+        currentSize = size[currentLevel] * ((float)player.DamageRange / 100f);
+
         if (!runing && currentLevel > 0)
         {
             StartCoroutine(Attack());
         }
-
-        // Cached here and read by SpellRotation when it next casts; level 2 at 150 gives 5 × 1.5 =
-        // 7.5.
-        currentDamage = damage[currentLevel] * ((float)player.DamagePercent / 100f);
-        currentSize = size[currentLevel] * ((float)player.DamageRange / 100f);
     }
 
     IEnumerator Attack()
