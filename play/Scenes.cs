@@ -127,10 +127,10 @@ public static class Scenes
         generate.radius = 12;
         generate.emeys = new[]
         {
-            Monster("Slime", 10, 1.5f, 1, 0.4f), Monster("Bat", 15, 2, 2, 0.4f), Monster("Ghost", 25, 2, 3, 0.5f),
-            Monster("Knight", 40, 1.8f, 4, 0.6f), Monster("Boss", 500, 1.2f, 50, 1.2f),
+            Monster("Slime", 5, 1.5f, 1, 0.4f), Monster("Bat", 10, 2, 2, 0.4f), Monster("Ghost", 20, 2, 3, 0.5f),
+            Monster("Knight", 30, 1.8f, 4, 0.6f), Monster("Boss", 500, 1.2f, 50, 1.2f),
         };
-        generate.emey_sub = new[] { Monster("Swarm", 5, 2.5f, 1, 0.3f), Monster("Chest", 20, 0, 5, 0.5f) };
+        generate.emey_sub = new[] { Monster("Swarm", 5, 2.5f, 1, 0.3f), Monster("Chest", 10, 0, 5, 0.5f) };
         var ring = Make("GenerRateEnemy").AddComponent<GenerRateEnemy>();
         ring.prefab = generate.emeys[0];
         ring.target = player.transform;
