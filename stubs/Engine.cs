@@ -60,7 +60,7 @@ namespace UnityEngine
         {
             if (activeSelf == value) return;
             activeSelf = value;
-            Engine.physicsDirty = true;
+            Engine.physicsDirty |= value;
             if (value) Engine.Awaken(this);
             else Engine.routines.RemoveAll(r => !r.owner.gameObject.activeInHierarchy);
         }
@@ -70,7 +70,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var c = Add(type);
-            Engine.physicsDirty = true;
+            Engine.physicsDirty |= c is Collider2D;
             Engine.Awaken(this);
             return c;
         }
@@ -231,10 +231,10 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 Physics2D.Rebuild();
-                for (int i = 0; i < n; i++) if (components[i].started && Live(components[i])) Call(components[i].fixedUpdate);
+                for (int i = 0; i < n; i++) if (components[i].fixedUpdate != null && components[i].started && Live(components[i])) Call(components[i].fixedUpdate);
                 Physics2D.Step();
             }
-            for (int i = 0; i < n; i++) if (components[i].started && Live(components[i])) Call(components[i].update);
+            for (int i = 0; i < n; i++) if (components[i].update != null && components[i].started && Live(components[i])) Call(components[i].update);
             foreach (var r in routines.ToArray())
                 if (!r.done && r.frame < frame && gameTime + 1e-6 >= r.until && Live(r.owner)) Step(r);
             routines.RemoveAll(r => r.done || r.owner.destroyed);
@@ -313,7 +313,6 @@ namespace UnityEngine
             go.transform.SetParent(null);
             foreach (var c in go.components) c.destroyed = true;
             go.destroyed = true;
-            physicsDirty = true;
         }
 
         /// <summary>Copies the hierarchy with its components; references inside it point into the copy.</summary>
@@ -324,7 +323,7 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
             if (position is Vector3 p) { copy.transform.localPosition = p; copy.transform.localRotation = rotation; }
-            physicsDirty = true;
+            physicsDirty |= map.Keys.Any(k => k is Collider2D);
             Awaken(copy);
             return (T)map[original];
         }

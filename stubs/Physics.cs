@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's physics (UnityEngine): circle and box 2D colliders (boxes
-// axis-aligned), overlap queries on layer masks through a grid built once a fixed step, trigger
-// enters after each fixed step, and 2D and 3D bodies moved by their velocity. Written from the
-// scripts' calls.
+// axis-aligned), overlap queries on layer masks through a grid built once a fixed step (queries see
+// the colliders where they stood then, as the engine's do), trigger enters after each fixed step,
+// and 2D and 3D bodies moved by their velocity. Written from the scripts' calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,8 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         internal int stamp;
+        internal Vector2 centre, half;
+        internal float round;
 
         /// <summary>World centre, the half size of its box part and the radius of its round part.</summary>
         internal virtual void Shape(out Vector2 centre, out Vector2 half, out float radius)
@@ -60,7 +62,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        const float Cell = 2, Margin = 1;
+        const float Cell = 1;
         static readonly Dictionary<long, List<Collider2D>> grid = new Dictionary<long, List<Collider2D>>();
         static readonly List<Collider2D> triggers = new List<Collider2D>();
         static HashSet<long> touching = new HashSet<long>();
@@ -73,8 +75,7 @@ namespace UnityEngine
         public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask) =>
             Query(point, size / 2, 0, layerMask, null).FirstOrDefault();
 
-        /// <summary>Each live collider stands in the cells that its shape, grown by a margin for
-        /// movement within the step, covers.</summary>
+        /// <summary>Each live collider stands, as it is now, in the cells that its shape covers.</summary>
         internal static void Rebuild()
         {
             foreach (var list in grid.Values) list.Clear();
@@ -83,8 +84,8 @@ namespace UnityEngine
             {
                 if (!(c is Collider2D col) || !Engine.Live(col)) continue;
                 if (col.isTrigger) triggers.Add(col);
-                col.Shape(out var centre, out var half, out var r);
-                foreach (var key in Cells(centre, half, r + Margin))
+                col.Shape(out col.centre, out col.half, out col.round);
+                foreach (var key in Cells(col.centre, col.half, col.round))
                 {
                     if (!grid.TryGetValue(key, out var list)) grid[key] = list = new List<Collider2D>();
                     list.Add(col);
@@ -113,12 +114,11 @@ namespace UnityEngine
                 {
                     if (c.stamp == stamp) continue;
                     c.stamp = stamp;
-                    if (c == self || !Engine.Live(c) || (mask & 1 << c.gameObject.layer) == 0) continue;
-                    c.Shape(out var cc, out var ch, out var cr);
                     // Two rounded boxes overlap when the gap between their boxes is within both radii.
-                    float dx = Math.Max(0, Math.Abs(centre.x - cc.x) - half.x - ch.x);
-                    float dy = Math.Max(0, Math.Abs(centre.y - cc.y) - half.y - ch.y);
-                    if (dx * dx + dy * dy <= (radius + cr) * (radius + cr)) found.Add(c);
+                    float dx = Math.Max(0, Math.Abs(centre.x - c.centre.x) - half.x - c.half.x);
+                    float dy = Math.Max(0, Math.Abs(centre.y - c.centre.y) - half.y - c.half.y);
+                    if (dx * dx + dy * dy <= (radius + c.round) * (radius + c.round) && (mask & 1 << c.gameObject.layer) != 0
+                        && c != self && Engine.Live(c)) found.Add(c);
                 }
             }
             return found;
@@ -139,8 +139,7 @@ namespace UnityEngine
             var enters = new List<(Collider2D, Collider2D)>();
             foreach (var t in triggers.ToArray())
             {
-                t.Shape(out var centre, out var half, out var r);
-                foreach (var o in Query(centre, half, r, ~0, t))
+                foreach (var o in Query(t.centre, t.half, t.round, ~0, t))
                 {
                     long key = (long)Math.Min(t.id, o.id) << 32 | (uint)Math.Max(t.id, o.id);
                     if (now.Add(key) && !touching.Contains(key)) enters.Add((t, o));
