@@ -34,6 +34,15 @@ public class JobTests
     /// <summary>Monsters no longer hurt the player: for long runs.</summary>
     static void Unhurt() => P.GetComponent<PlayBlood>().monster = 0;
 
+    /// <summary>Waves that nothing kills or is hurt by, with or without the 5 s ring.</summary>
+    static void Waves(bool ring)
+    {
+        Game();
+        Unhurt();
+        Skill<SkillNormalAttack>().gameObject.SetActive(false);
+        Object.FindObjectsOfType<GenerRateEnemy>()[0].gameObject.SetActive(ring);
+    }
+
     static Monster Spawn(float x, float y, float speed = 0)
     {
         var m = Object.Instantiate(kinds[0], new Vector3(x, y, 0), Quaternion.identity).GetComponent<Monster>();
@@ -141,9 +150,7 @@ public class JobTests
     [Fact]
     public void WavesAndTheRingSpawnAroundThePlayer()
     {
-        Game();
-        Unhurt();
-        Skill<SkillNormalAttack>().gameObject.SetActive(false);
+        Waves(ring: true);
         Do("run 5.6");
         var monsters = Object.FindObjectsOfType<Monster>();
         Assert.Equal(6, monsters.Count(m => m.transform.parent.GetComponent<GenerRateEnemy>() != null));
@@ -154,10 +161,7 @@ public class JobTests
     [Fact]
     public void TheKindRisesEvery240SecondsAndASwarmComesEvery170()
     {
-        Game();
-        Unhurt();
-        Skill<SkillNormalAttack>().gameObject.SetActive(false);
-        Object.FindObjectsOfType<GenerRateEnemy>()[0].gameObject.SetActive(false);
+        Waves(ring: false);
         Engine.levelTime = 240;
         Do("run 5.5");
         Assert.Equal(2, Count("Bat"));
@@ -168,10 +172,7 @@ public class JobTests
     [Fact]
     public void TheChestRingGoesAfterTenSecondsAndTheBossComesOnceFrom960()
     {
-        Game();
-        Unhurt();
-        Skill<SkillNormalAttack>().gameObject.SetActive(false);
-        Object.FindObjectsOfType<GenerRateEnemy>()[0].gameObject.SetActive(false);
+        Waves(ring: false);
         Engine.levelTime = 961;
         Do("run 8");
         Assert.Equal(8, Count("Knight"));
