@@ -67,6 +67,8 @@ public static class Program
             float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out a) &&
             (count < 2 || float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out b));
         bool game = Engine.scene == 1, stick = Scenes.joystick != null;
+        // The cards can be clicked only while they are on screen, from SelectCard until CloseCard.
+        bool cards = game && Scenes.ui.selectUI.state == "appear";
         switch (w[0])
         {
             case "start" when Engine.scene == 0:
@@ -92,13 +94,13 @@ public static class Program
                     if (frame % 50 == 0) output.Append(Status());
                 }
                 return output.ToString();
-            case "card" when game && w.Length == 2 && w[1] == "1":
+            case "card" when cards && w.Length == 2 && w[1] == "1":
                 Scenes.select.Button1();
                 break;
-            case "card" when game && w.Length == 2 && w[1] == "2":
+            case "card" when cards && w.Length == 2 && w[1] == "2":
                 Scenes.select.Button2();
                 break;
-            case "card" when game && w.Length == 2 && w[1] == "3":
+            case "card" when cards && w.Length == 2 && w[1] == "3":
                 Scenes.select.Button3();
                 break;
             case "pause" when game:

@@ -324,16 +324,6 @@ public class JobTests
     }
 
     [Fact]
-    public void ACardClickWithNoCardsDealtOnlyClosesAndResumes()
-    {
-        Game();
-        Calm();
-        Do("pause", "card 1");
-        Assert.Equal(1, Time.timeScale);
-        Assert.Contains("Flag throw 1, Guns 0, Grab hands 0, Spells 0, Tail 0, Freeze circle 0", Program.Status());
-    }
-
-    [Fact]
     public void FlagsFlyTheFacingWayHitAndVanish()
     {
         Game();
