@@ -91,7 +91,7 @@ public static class Scenes
         prefabs = Make("Prefabs", active: false);
         var canvas = Make("Canvas", rect: true);
 
-        // The UI comes first: GameManager's Start reads the static that GameUI sets in its own Start.
+        // GameManager's Start reads the static that GameUI sets in its Awake.
         ui = Make("GameUI", canvas.transform, rect: true).AddComponent<GameUI>();
         ui.slider = Make("ExpBar", ui.transform).AddComponent<Slider>();
         ui.bloodSlider = Make("HealthBar", ui.transform).AddComponent<Slider>();

@@ -21,8 +21,8 @@ public class GameUI : MonoBehaviour
     int currentsecord;
     bool timeout;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, so GameManager's Start finds the UI whatever their order
+    void Awake()
     {
         // Each new instance overwrites the static rather than being kept to one.
         if (gameUI != this)

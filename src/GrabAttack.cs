@@ -39,7 +39,7 @@ public class GrabAttack : PlaySkill
 
     public override void Upgrade()
     {
-        if (currentLevel <= maxLevel)
+        if (currentLevel < maxLevel)
         {
             currentLevel++;
             SetGrade();

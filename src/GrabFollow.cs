@@ -76,17 +76,17 @@ public class GrabFollow : MonoBehaviour
             if (collider != null)
             {
                 Monster m = collider.GetComponent<Monster>();
-                if (m != null)
+                if (m != null && !m.dead)
                 {
-                    if (!hasMonster)
-                    {
-                        hasMonster = true;
-                    }
                     float temp = Vector2.Distance(transform.position,m.transform.position);
                     if (temp < distance)//怪物中找到最近的那个
                     {
                         distance = temp;
                         targetPos = m.transform.position;
+                        if (!hasMonster)
+                        {
+                            hasMonster = true;
+                        }
                     }
                 }
             }

@@ -46,7 +46,7 @@ public class GunSingle : MonoBehaviour
                 if (collider != null)
                 {
                     Monster m = collider.GetComponent<Monster>();
-                    if (m != null)//获得的物体中有怪物
+                    if (m != null && !m.dead)//获得的物体中有怪物
                     {
                         float temp = Vector2.Distance(transform.position, m.transform.position);
                         if (temp < distance)//怪物中找到最近的那个

@@ -32,13 +32,13 @@ public class PlayBlood : MonoBehaviour
     {
         while (true)
         {
-            // Each monster collider in the circle costs 1 point per 0.1 s tick, so three touching
-            // monsters cost about 30 health per second.
+            // Each living monster's collider in the circle costs 1 point per 0.1 s tick, so three
+            // touching monsters cost about 30 health per second.
             Collider2D[] colliders = Physics2D.OverlapCircleAll(transform.position, radius, monster);
             int damage = 0;
             foreach (Collider2D collider in colliders)//对范围内每个物体进行检测
             {
-                if (collider != null)
+                if (collider != null && !collider.GetComponent<Monster>().dead)
                 {
                     damage++;
                 }

@@ -15,8 +15,8 @@ public class SelectUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs at least three skills below their max level; each pick is removed so the three cards
-    /// differ.
+    /// Each pick is removed while another remains, so the cards differ while three skills are below
+    /// their max level, and repeat the last when fewer are.
     /// </summary>
     public void GenerateCards()
     {
@@ -34,12 +34,12 @@ public class SelectUI : MonoBehaviour
         int i = Random.Range(0, playSkillMsgList.Count);
         PlaySkillMsg play1 = playSkillMsgList[i];
         skills[0] = play1.playSkill;
-        playSkillMsgList.Remove(play1);
+        if (playSkillMsgList.Count > 1) playSkillMsgList.Remove(play1);
 
         i = Random.Range(0, playSkillMsgList.Count);
         PlaySkillMsg play2 = playSkillMsgList[i];
         skills[1] = play2.playSkill;
-        playSkillMsgList.Remove(play2);
+        if (playSkillMsgList.Count > 1) playSkillMsgList.Remove(play2);
 
         i = Random.Range(0, playSkillMsgList.Count);
         PlaySkillMsg play3 = playSkillMsgList[i];

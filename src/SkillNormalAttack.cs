@@ -38,7 +38,7 @@ public class SkillNormalAttack : PlaySkill
 
     public override void Upgrade()
     {
-        if (currentLevel <= maxLevel)
+        if (currentLevel < maxLevel)
         {
             currentLevel++;
         }

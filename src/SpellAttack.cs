@@ -32,7 +32,7 @@ public class SpellAttack : PlaySkill
 
     public override void Upgrade()
     {
-        if (currentLevel <= maxLevel)
+        if (currentLevel < maxLevel)
         {
             currentLevel++;
             SetGrade();

@@ -39,7 +39,7 @@ public class WeibaAttack : PlaySkill
 
     public override void Upgrade()
     {
-        if (currentLevel <= maxLevel)
+        if (currentLevel < maxLevel)
         {
             currentLevel++;
             SetSetGrade();

@@ -48,7 +48,7 @@ public class YuanAttack : PlaySkill
 
     public override void Upgrade()
     {
-        if (currentLevel <= maxLevel)
+        if (currentLevel < maxLevel)
         {
             currentLevel++;
             SetGrade();

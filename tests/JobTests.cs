@@ -61,6 +61,11 @@ public class JobTests
         Assert.StartsWith("menu", Program.Status());
         Assert.StartsWith("20:00 Lv1", Do("start"));
         Assert.Equal(1, Engine.scene);
+        Do("restart");
+        Scenes.menu.StartGame();
+        Engine.Frame();
+        // The scene loaded at the end of that frame; before its Starts run, the UI is already reachable.
+        Assert.Same(Scenes.ui, GameUI.gameUI);
     }
 
     [Fact]
@@ -233,6 +238,9 @@ public class JobTests
     {
         Game();
         Calm();
+        var dead = Spawn(0, 0);
+        dead.Damage(1000);
+        Assert.Contains("hp 1.00", Do("run 1"));
         Spawn(0, 0);
         Assert.Contains("hp 0.90", Do("run 1"));
         Assert.Single(Object.FindObjectsOfType<BloodText>());
@@ -321,6 +329,26 @@ public class JobTests
         GameManager.gameManager.AddEXP(6);
         Do("run 0.1");
         Assert.Equal(msgs.Skip(3).Select(m => m.name).OrderBy(n => n), Scenes.select.cards.Select(c => c.text.text).OrderBy(n => n));
+        Do("card 1");
+        msgs[3].playSkill.currentLevel = msgs[3].playSkill.maxLevel;
+        GameManager.gameManager.AddEXP(12);
+        Do("run 0.1");
+        Assert.Equal(msgs.Skip(4).Select(m => m.name).OrderBy(n => n), Scenes.select.cards.Select(c => c.text.text).Distinct().OrderBy(n => n));
+    }
+
+    [Fact]
+    public void ASkillAtItsMaxLevelStaysThereOnOneMoreUpgrade()
+    {
+        Game();
+        Calm();
+        PlaySkill[] skills = { Skill<SkillNormalAttack>(), Skill<GrabAttack>(), Skill<SpellAttack>(), Skill<WeibaAttack>(), Skill<YuanAttack>() };
+        foreach (var skill in skills)
+        {
+            skill.currentLevel = skill.maxLevel - 1;
+            skill.Upgrade();
+            skill.Upgrade();
+            Assert.Equal(skill.maxLevel, skill.currentLevel);
+        }
     }
 
     [Fact]
@@ -367,6 +395,12 @@ public class JobTests
         Do("run 0.4");
         var gun = guns.gunSingles[0];
         Assert.InRange(Vector2.SignedAngle(gun.point.right, new Vector2(0, 2.5f) - (Vector2)gun.transform.position), -12, 12);
+        // A dead monster lingers a second before it goes; the guns pass it by for the living.
+        near.Damage(1000);
+        var next = Spawn(0, 4);
+        Do("run 1");
+        Assert.Equal(-10, Hp(near));
+        Assert.True(Hp(next) < 1000);
     }
 
     [Fact]
@@ -386,6 +420,9 @@ public class JobTests
         Assert.InRange(grab.hander[3].GetComponent<GrabFollow>().rotationAngle, -64, -59);
         Do("run 0.2");
         Assert.Equal(984, Hp(m));
+        m.Damage(1000);
+        Do("run 0.1");
+        Assert.False(grab.hander[0].GetComponent<GrabFollow>().hasMonster);
     }
 
     [Fact]
