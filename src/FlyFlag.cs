@@ -20,6 +20,6 @@ public class FlyFlag : FlyObject
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        MosterEnter(collision);
+        MonsterEnter(collision);
     }
 }

@@ -11,7 +11,7 @@ public class FlyObject : MonoBehaviour
     /// <summary>
     /// Only objects with a Monster component are hurt, and they are knocked back along foward.
     /// </summary>
-    public virtual void MosterEnter(Collider2D collision)
+    public virtual void MonsterEnter(Collider2D collision)
     {
         Monster mosn = collision.GetComponent<Monster>();
         if (mosn != null)

@@ -9,7 +9,7 @@ public class FlySpell : FlyObject
     /// <summary>
     /// Knocks the monster back opposite to its own chase direction, not along the spell's path.
     /// </summary>
-    public override void MosterEnter(Collider2D collision)
+    public override void MonsterEnter(Collider2D collision)
     {
         Monster mosn = collision.GetComponent<Monster>();
         if (mosn != null)
@@ -20,6 +20,6 @@ public class FlySpell : FlyObject
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        MosterEnter(collision);
+        MonsterEnter(collision);
     }
 }

@@ -98,7 +98,7 @@ public class GameUI : MonoBehaviour
         slider.value = value;
     }
 
-     public void SetBloode(float value)
+     public void SetBlood(float value)
     {
         bloodSlider.value = value;
     }

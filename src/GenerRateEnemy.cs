@@ -16,7 +16,7 @@ public class GenerRateEnemy : MonoBehaviour
     void Start()
     {
 
-        StartCoroutine(GeneraSolider());
+        StartCoroutine(Generating());
     }
 
     void Update()
@@ -25,7 +25,7 @@ public class GenerRateEnemy : MonoBehaviour
     }
 
 
-    IEnumerator GeneraSolider()
+    IEnumerator Generating()
     {
         while (true)
         {

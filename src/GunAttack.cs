@@ -28,7 +28,7 @@ public class GunAttack : PlaySkill
     {
         gunPosi = new Transform[][] { gunPosition1, gunPosition2, gunPosition3 
             , gunPosition4 , gunPosition5 , gunPosition6 };
-        SetGpgrade();
+        SetGrade();
     }
 
     // Update is called once per frame
@@ -41,11 +41,11 @@ public class GunAttack : PlaySkill
         if (currentLevel < maxLevel)
         {
             currentLevel++;
-            SetGpgrade();
+            SetGrade();
         }
     }
 
-    void SetGpgrade()
+    void SetGrade()
     {
         if (!runing)
         {

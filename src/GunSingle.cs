@@ -27,10 +27,10 @@ public class GunSingle : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(Shotting());
+        StartCoroutine(Shooting());
     }
 
-    IEnumerator Shotting()
+    IEnumerator Shooting()
     {
         while (true)
         {

@@ -214,7 +214,7 @@ public class Monster : MonoBehaviour
         repulseFoward = vector2;
     }
 
-    public void StartFreezee(float tim)
+    public void StartFreeze(float tim)
     {
         // A monster that is already frozen or has no player is skipped, so freezes don't stack.
         if (canMove)

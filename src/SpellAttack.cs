@@ -63,7 +63,7 @@ public class SpellAttack : PlaySkill
             // spells must have at least currentLevel entries.
             for(int i = 0; i < currentLevel; i++)
             {
-                spells[i].FlySpell1(time);
+                spells[i].Cast(time);
                 time += 0.33f;
             }
             PlaySound.mySound.SoundSpell();

@@ -24,11 +24,11 @@ public class SpellRotation : MonoBehaviour
     {
     }
 
-    public void FlySpell1(float latetime)
+    public void Cast(float delay)
     {
         // Calls made while a cast is running are dropped.
         if(!runing)
-        StartCoroutine(FlySpell(latetime));
+        StartCoroutine(Casting(delay));
     }
 
     void SetSpell()
@@ -40,13 +40,13 @@ public class SpellRotation : MonoBehaviour
         }
     }
 
-    IEnumerator FlySpell(float ttt)
+    IEnumerator Casting(float delay)
     {
         // Refreshes damage and scale from SpellAttack before each cast, so upgrades apply from the
         // next cast.
         SetSpell();
         runing = true;
-        yield return new WaitForSeconds(ttt);
+        yield return new WaitForSeconds(delay);
         rotat.SetBool("run", true);
         spell.SetBool("run", true);
         yield return new WaitForSeconds(spellAttack.runTime);

@@ -28,7 +28,7 @@ public class WeibaAttack : PlaySkill
     // Start is called before the first frame update
     void Start()
     {
-        SetSetGrade();
+        SetGrade();
     }
 
     // Update is called once per frame
@@ -42,11 +42,11 @@ public class WeibaAttack : PlaySkill
         if (currentLevel < maxLevel)
         {
             currentLevel++;
-            SetSetGrade();
+            SetGrade();
         }
     }
 
-    void SetSetGrade()
+    void SetGrade()
     {
         if (currentLevel > 0 && currentLevel <= maxLevel)
         {
@@ -58,7 +58,7 @@ public class WeibaAttack : PlaySkill
                 weiba.gameObject.SetActive(true);
                 weiba.transform.position = transform.position;
                 weiba.gameObject.SetActive(true);
-                StartCoroutine(WeibaAttackking());
+                StartCoroutine(DotAttacking());
             }
 
             // From level 4 the burst coroutine starts once; the runing1 flag keeps it from
@@ -66,12 +66,12 @@ public class WeibaAttack : PlaySkill
             if (currentLevel > 3 && !runing1)
             {
                 //一定子域伤害一次性伤害
-                StartCoroutine(WeibaAttackking1());
+                StartCoroutine(BigAttacking());
             }
         }
     }
 
-    IEnumerator WeibaAttackking() //range -x---x--x---x--x---x--x---x--x---x--x
+    IEnumerator DotAttacking() //range -x---x--x---x--x---x--x---x--x---x--x
     {
         runing = true;
         while (true)
@@ -104,7 +104,7 @@ public class WeibaAttack : PlaySkill
         }
     }
 
-    IEnumerator WeibaAttackking1()  //range --x-------x-------x-------x-------x-------x
+    IEnumerator BigAttacking()  //range --x-------x-------x-------x-------x-------x
     {
         runing1 = true;
         while (true)

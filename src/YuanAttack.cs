@@ -62,7 +62,7 @@ public class YuanAttack : PlaySkill
             if (!runing)
             {
                 //某区域内不停攻击
-                StartCoroutine(YuanAttackking());
+                StartCoroutine(Freezing());
             }
 
             // From level 4 only the flag is set; the damage step itself runs inside the freeze
@@ -78,7 +78,7 @@ public class YuanAttack : PlaySkill
         }
     }
 
-    IEnumerator YuanAttackking()
+    IEnumerator Freezing()
     {
         runing = true;
         while (true)
@@ -94,7 +94,7 @@ public class YuanAttack : PlaySkill
             {
                 if (item != null)
                 {
-                    item.GetComponent<Monster>().StartFreezee(freezwtime[currentLevel]);
+                    item.GetComponent<Monster>().StartFreeze(freezwtime[currentLevel]);
                 }
             }
             PlaySound.mySound.SoundYuan();
