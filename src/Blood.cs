@@ -14,21 +14,18 @@ public class Blood : MonoBehaviour
     {
         if (isRight)
         {
-            GameObject AA = Instantiate(bloodRight, transform);
-
-            var aa = AA.GetComponent<BloodText>();
-            if (aa != null)
+            var number = Instantiate(bloodRight, transform).GetComponent<BloodText>();
+            if (number != null)
             {
-                aa.text.text = count.ToString();
+                number.text.text = count.ToString();
             }
         }
         else
         {
-            GameObject AA = Instantiate<GameObject>(bloodleft, transform);
-            var aa = AA.GetComponent<BloodText>();
-            if (aa != null)
+            var number = Instantiate(bloodleft, transform).GetComponent<BloodText>();
+            if (number != null)
             {
-                aa.text.text = count.ToString();
+                number.text.text = count.ToString();
             }
         }
     }
