@@ -9,13 +9,13 @@ public class FlyFlag : FlyObject
         // is already set here.
         Destroy(gameObject, flyTime);
     }
-    public void SetFlag(float damage1,float time,Vector2 foward1,float scale,float speedPercent)
+    public void SetFlag(float damage,float time,Vector2 forward,float scale,float speedPercent)
     {
-        damage = damage1;
+        this.damage = damage;
         flyTime = time;
-        foward = foward1;
+        foward = forward;
         gameObject.transform.localScale = Vector3.one*scale;
-        GetComponent<Rigidbody2D>().velocity = foward1 * speedPercent;
+        GetComponent<Rigidbody2D>().velocity = forward * speedPercent;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)

@@ -13,10 +13,10 @@ public class FlyObject : MonoBehaviour
     /// </summary>
     public virtual void MonsterEnter(Collider2D collision)
     {
-        Monster mosn = collision.GetComponent<Monster>();
-        if (mosn != null)
+        Monster monster = collision.GetComponent<Monster>();
+        if (monster != null)
         {
-            mosn.Damage((int)damage, foward);
+            monster.Damage((int)damage, foward);
         }
     }
 }

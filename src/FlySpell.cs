@@ -11,10 +11,10 @@ public class FlySpell : FlyObject
     /// </summary>
     public override void MonsterEnter(Collider2D collision)
     {
-        Monster mosn = collision.GetComponent<Monster>();
-        if (mosn != null)
+        Monster monster = collision.GetComponent<Monster>();
+        if (monster != null)
         {
-            mosn.Damage((int)damage,mosn.forward*-1);
+            monster.Damage((int)damage,monster.forward*-1);
         }
     }
 

@@ -6,13 +6,13 @@ public class GameManager : MonoBehaviour
     public static GameManager gameManager;
     public PlayManager playManager;
     public float timeInGame;
-    bool pasue;
+    bool paused;
     bool dead;
     public int maxlevel;
 
     private int level = 1;
-    private int currentEXp;
-    private int currentMAxExp=6;
+    private int currentExp;
+    private int currentMaxExp=6;
 
     public bool receiceEXP;
     void Awake()
@@ -41,7 +41,7 @@ public class GameManager : MonoBehaviour
     public void PauseGame()
     {
         Time.timeScale = 0;
-        pasue = true;
+        paused = true;
     }
 
     public void StartGame()
@@ -50,19 +50,19 @@ public class GameManager : MonoBehaviour
         if (!dead)
         {
             Time.timeScale = 1;
-            pasue = false;
+            paused = false;
         }
     }
 
-    public void AddEXP(int eee)
+    public void AddEXP(int exp)
     {
         // Experience is ignored while receiceEXP is false, including after the max level is
         // reached.
         if (receiceEXP)
         {
-            currentEXp += eee;
+            currentExp += exp;
             // At most one level is gained per call, and the surplus carries over.
-            if (currentEXp >= currentMAxExp)
+            if (currentExp >= currentMaxExp)
             {
                 if (level < maxlevel)
                 {
@@ -76,12 +76,12 @@ public class GameManager : MonoBehaviour
 
                 // The old threshold is subtracted before SetExp raises it. At level 1 with 8 exp,
                 // 2 carries into level 2, which needs 12.
-                currentEXp -= currentMAxExp;
+                currentExp -= currentMaxExp;
                 GameUI.gameUI.SelectCard();
                 PauseGame();
             }
             SetExp();
-            GameUI.gameUI.SetSlider((float)currentEXp /(float)currentMAxExp);
+            GameUI.gameUI.SetSlider((float)currentExp /(float)currentMaxExp);
             GameUI.gameUI.SetLV((int)level);
             if(level >= maxlevel)
             {
@@ -93,7 +93,7 @@ public class GameManager : MonoBehaviour
     void SetExp()
     {
         // Threshold is (level + 1) * (level + 2): level 1 needs 6, level 3 needs 20.
-        currentMAxExp = (level + 1) * (level + 2);
+        currentMaxExp = (level + 1) * (level + 2);
     }
 
     public void PlayerDead()

@@ -15,10 +15,10 @@ public class GameUI : MonoBehaviour
     public TextMeshProUGUI timeText;
 
     int minutes =20;  //最大时间20分钟
-    int secord =0;
-    int maxtine;
-    int currentminutes;
-    int currentsecord;
+    int seconds =0;
+    int maxTime;
+    int currentMinutes;
+    int currentSeconds;
     bool timeout;
 
     // Awake runs before any Start, so GameManager's Start finds the UI whatever their order
@@ -30,54 +30,54 @@ public class GameUI : MonoBehaviour
             gameUI = this;
         }
         // Countdown length in seconds: 20 * 60 + 0 = 1200.
-        maxtine = minutes * 60 + secord;
+        maxTime = minutes * 60 + seconds;
     }
 
     // Update is called once per frame
     void Update()
     {
-        int tim = (int)GameManager.gameManager.timeInGame;
-        int time = maxtine - tim;
+        int elapsed = (int)GameManager.gameManager.timeInGame;
+        int left = maxTime - elapsed;
         if (!timeout)
         {
             // Finish fires once, when less than one second remains; timeout stops all later checks
             // and text updates.
-            if (time < 1)
+            if (left < 1)
             {
                 timeout = true;
                 GameManager.gameManager.PlayerFinish();
             }
-        int minu = time / 60;
-        int s = time % 60;
+        int minute = left / 60;
+        int second = left % 60;
         
         // The text is rebuilt only when the shown minute or second changes.
-        if (s != currentsecord ||minu != currentminutes)
+        if (second != currentSeconds ||minute != currentMinutes)
             {
-                currentsecord =s;
-                currentminutes = minu;
-                string mini = "";
+                currentSeconds =second;
+                currentMinutes = minute;
+                string minuteText = "";
                 // Pads to two digits, so 65 seconds left shows as 01:05.
-                if (currentminutes > 9)
+                if (currentMinutes > 9)
                 {
-                    mini = currentminutes.ToString();
+                    minuteText = currentMinutes.ToString();
                 }
                 else
                 {
-                    mini="0"+ currentminutes.ToString();
+                    minuteText="0"+ currentMinutes.ToString();
                 }
 
-                string sec = ":";
+                string secondText = ":";
 
-                if (currentsecord > 9)
+                if (currentSeconds > 9)
                 {
-                    sec+= currentsecord.ToString();
+                    secondText+= currentSeconds.ToString();
                 }
                 else
                 {
-                    sec += "0"+currentsecord.ToString();
+                    secondText += "0"+currentSeconds.ToString();
                 }
 
-                timeText.text = mini + sec;
+                timeText.text = minuteText + secondText;
             }
         }
     }
@@ -110,9 +110,9 @@ public class GameUI : MonoBehaviour
         deadUI.Play("dead");
     }
 
-    public void Dead(string ttt)
+    public void Dead(string message)
     {
-        deadText.text = ttt;
+        deadText.text = message;
         deadUI.transform.parent.gameObject.SetActive(true);
         deadUI.Play("dead");
     }

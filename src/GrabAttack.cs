@@ -89,10 +89,10 @@ public class GrabAttack : PlaySkill
         }
     }
 
-    public void Grabbing(Transform pos)
+    public void Grabbing(Transform tip)
     {
         // The radius scales with DamageRange, so radius 1 at 120 becomes 1.2 units.
-        Collider2D[] colliders = Physics2D.OverlapCircleAll((Vector2)pos.position-offset, radius[currentLevel] * ((float)player.DamageRange/100f), monster);
+        Collider2D[] colliders = Physics2D.OverlapCircleAll((Vector2)tip.position-offset, radius[currentLevel] * ((float)player.DamageRange/100f), monster);
         bool canPlaySound = false;
         foreach (Collider2D collider in colliders)
         {

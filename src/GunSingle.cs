@@ -11,7 +11,7 @@ public class GunSingle : MonoBehaviour
     public GunFore gunfire;
     public SpriteRenderer spriteRenderer;
     public float gunTime;//冷却时间
-    float currtcd = 1;
+    float cooldown = 1;
     public float damage;
     public Transform point;//搜寮圆心转换点
     public float radius;//搜寮范围半径
@@ -34,9 +34,9 @@ public class GunSingle : MonoBehaviour
     {
         while (true)
         {
-            // The wait is random between 0.75x and 1.25x currtcd: with currtcd 2 it is 1.5 to 2.5
-            // s. currtcd is 1 until SetGun is called.
-            yield return new WaitForSeconds(currtcd * 3f / 4f + currtcd * Random.Range(0f, 1f) /2);
+            // The wait is random between 0.75x and 1.25x cooldown: with cooldown 2 it is 1.5 to 2.5
+            // s. cooldown is 1 until SetGun is called.
+            yield return new WaitForSeconds(cooldown * 3f / 4f + cooldown * Random.Range(0f, 1f) /2);
             Collider2D[] colliders = Physics2D.OverlapCircleAll(transform.position, radius, monster);
             hasMonster = false;
             float distance = radius;
@@ -109,10 +109,10 @@ public class GunSingle : MonoBehaviour
         }//看向怪物
     }
 
-    public void SetGun(float gT,float dama)
+    public void SetGun(float multiplier,float damage)
     {
-        // gT is the multiplier from GunAttack, so 0.9 with gunTime 2 gives 1.8.
-        currtcd = gunTime * gT;
-        damage = dama;
+        // The multiplier comes from GunAttack, so 0.9 with gunTime 2 gives 1.8.
+        cooldown = gunTime * multiplier;
+        this.damage = damage;
     }
 }

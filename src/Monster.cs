@@ -27,7 +27,7 @@ public class Monster : MonoBehaviour
     public bool repulse;    //是否被击飞
     public float repulseSpeed;  //击飞速度
     public float repulseTime;   //击飞时间
-    Vector2 repulseFoward;  //击飞方向
+    Vector2 repulseForward;  //击飞方向
     float rTime; //击飞计时
     [Header("斥力设定")]
     public LayerMask monsterMask; //怪物mask
@@ -89,11 +89,11 @@ public class Monster : MonoBehaviour
                         }
                     }
 
-                    // With forward normalised or zero, ee equals dd, so speed is in units per
-                    // second.
-                    Vector2 dd = forward * speed;
-                    Vector2 ee = forward * dd.magnitude;
-                    transform.position += new Vector3(ee.x, ee.y, 0) * Time.fixedDeltaTime;
+                    // With forward normalised or zero, move equals velocity, so speed is in units
+                    // per second.
+                    Vector2 velocity = forward * speed;
+                    Vector2 move = forward * velocity.magnitude;
+                    transform.position += new Vector3(move.x, move.y, 0) * Time.fixedDeltaTime;
                 }
                 else
                 {
@@ -103,10 +103,10 @@ public class Monster : MonoBehaviour
                     {
                         // Only vectors longer than 0.99 are normalised, so a 0.5-long vector
                         // slides at half repulseSpeed.
-                        if (repulseFoward.magnitude > 0.99f)
-                            repulseFoward = repulseFoward.normalized;
-                        Vector2 dd = repulseFoward * repulseSpeed;
-                        transform.position += new Vector3(dd.x, dd.y, 0) * Time.fixedDeltaTime;
+                        if (repulseForward.magnitude > 0.99f)
+                            repulseForward = repulseForward.normalized;
+                        Vector2 velocity = repulseForward * repulseSpeed;
+                        transform.position += new Vector3(velocity.x, velocity.y, 0) * Time.fixedDeltaTime;
                         rTime -= Time.fixedDeltaTime;
                     }
                     else
@@ -129,22 +129,22 @@ public class Monster : MonoBehaviour
         reforceSpeed = Vector2.zero;
         // If this monster is on monsterMask it finds itself, but its zero offset normalises to
         // zero and adds no push.
-        Collider2D[] monsterSEE = Physics2D.OverlapCircleAll(transform.position, radius, monsterMask);
+        Collider2D[] nearby = Physics2D.OverlapCircleAll(transform.position, radius, monsterMask);
 
-        foreach (Collider2D item in monsterSEE)
+        foreach (Collider2D item in nearby)
         {
-            Vector2 ffall = gameObject.transform.position - item.transform.position;
+            Vector2 away = gameObject.transform.position - item.transform.position;
             // Distance is taken as a share of just over twice the radius and capped at 1.
-            float centerdis = ffall.magnitude / (radius * 2 + 0.1f);
-            if (centerdis > 1)
+            float distance = away.magnitude / (radius * 2 + 0.1f);
+            if (distance > 1)
             {
 
-                centerdis = 1;
+                distance = 1;
             }
             // Push falls from 1.1 * maxforce at zero distance to 0.1 * maxforce at the cap. A
             // distance of radius + 0.05 gives 0.6.
-            Vector2 speed = ((1 - centerdis + 0.1f) * maxforce * ffall.normalized);
-            reforceSpeed += speed;
+            Vector2 push = ((1 - distance + 0.1f) * maxforce * away.normalized);
+            reforceSpeed += push;
         }
 
         // The total push is capped at maxSpeed units per second.
@@ -171,13 +171,13 @@ public class Monster : MonoBehaviour
         CheckHP();
     }
 
-    public void Damage(int damage, Vector2 vector2)
+    public void Damage(int damage, Vector2 direction)
     {
         // Unlike Damage(int), the number goes on the !faceRight side, and knockback and a hit
         // sound follow.
         blood.SetBlood(damage, !faceRight);
         beAttackAnimator.SetTrigger("attack");
-        Repulse(vector2);
+        Repulse(direction);
         healthPoint -= damage;
         PlaySound.mySound.SoundMonster();
         CheckHP();
@@ -202,7 +202,7 @@ public class Monster : MonoBehaviour
         }
     }
 
-    void Repulse(Vector2 vector2)
+    void Repulse(Vector2 direction)
     {
         if (!repulse)
         {
@@ -211,7 +211,7 @@ public class Monster : MonoBehaviour
         // Each hit restarts the full knockback time and replaces the direction.
         rTime = repulseTime;
         rootAnimator.speed = 0;
-        repulseFoward = vector2;
+        repulseForward = direction;
     }
 
     public void StartFreeze(float tim)
@@ -223,12 +223,12 @@ public class Monster : MonoBehaviour
         }
     }
 
-    IEnumerator Freeze(float ttt)
+    IEnumerator Freeze(float seconds)
     {
         // The knockback branch sits inside canMove, so a freeze also stops knockback sliding.
         canMove = false;
         baseAnimator.SetBool("freeze",true);
-        yield return new WaitForSeconds(ttt+ 0.1f);
+        yield return new WaitForSeconds(seconds+ 0.1f);
         baseAnimator.SetBool("freeze", false);
         canMove = true;
     }

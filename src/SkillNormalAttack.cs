@@ -64,33 +64,33 @@ public class SkillNormalAttack : PlaySkill
         if(currentLevel == 1)
         {
             GameObject flag = Instantiate(flagPrefab, transform);
-            FlyFlag flayFrag = flag.GetComponent<FlyFlag>();
-            if (flayFrag != null)
+            FlyFlag flyFlag = flag.GetComponent<FlyFlag>();
+            if (flyFlag != null)
             {
                 if (player.isRight)
                 {
                     // Scale is (DamageRange + flagScalePercent) / 100, so 100 + 10 gives 1.1;
                     // speed is built the same way.
-                    flayFrag.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) /100f);
+                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) /100f);
                 }
                 else
                 {
-                    flayFrag.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) / 100f);
+                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) / 100f);
                 }
             }
         }else if(currentLevel >1)
         {//level2+
             GameObject flag1 = Instantiate(flagPrefab, transform);
             GameObject flag2 = Instantiate(flagPrefab, transform);
-            FlyFlag flayFrag1 = flag1.GetComponent<FlyFlag>();
-            FlyFlag flayFrag2 = flag2.GetComponent<FlyFlag>();
-            if (flayFrag1 != null)
+            FlyFlag flyFlag1 = flag1.GetComponent<FlyFlag>();
+            FlyFlag flyFlag2 = flag2.GetComponent<FlyFlag>();
+            if (flyFlag1 != null)
             {
-                flayFrag1.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) /100f);
+                flyFlag1.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) /100f);
             }
-            if (flayFrag2 != null)
+            if (flyFlag2 != null)
             {
-                flayFrag2.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) / 100f);
+                flyFlag2.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) / 100f);
             }
         }
         // Plays one sound per volley.

@@ -58,7 +58,7 @@ public class SpellAttack : PlaySkill
         while (true)
         {
             // cooderTime 3 with a reduction of 20 gives 2.4 s.
-            float ttt = cooderTime * (1 - ((float)player.CooldownReductionPercent / 100f));
+            float cycle = cooderTime * (1 - ((float)player.CooldownReductionPercent / 100f));
             float time = 0;
             // spells must have at least currentLevel entries.
             for(int i = 0; i < currentLevel; i++)
@@ -67,9 +67,9 @@ public class SpellAttack : PlaySkill
                 time += 0.33f;
             }
             PlaySound.mySound.SoundSpell();
-            // Subtracting the total stagger keeps the cycle length at ttt; at level 3 the stagger
+            // Subtracting the total stagger keeps the whole cycle that long; at level 3 the stagger
             // is 0.99 s.
-            yield return new WaitForSeconds(ttt - time);
+            yield return new WaitForSeconds(cycle - time);
         }
     }
 }

@@ -15,11 +15,11 @@ public class WeibaAttack : PlaySkill
     /// </summary>
     float[] dotTime = new float[] { 2, 2, 2, 2, 2, 2, 2 };
     float[] bigTime = new float[] { 9, 9, 9, 9, 9, 8, 8 };
-    float[] damage1 = new float[] { 0, 2, 3, 4, 5, 6, 7 };
-    float[] damage2 = new float[] { 0, 2, 3, 4, 15, 20, 30 };
+    float[] dotDamage = new float[] { 0, 2, 3, 4, 5, 6, 7 };
+    float[] bigDamage = new float[] { 0, 2, 3, 4, 15, 20, 30 };
 
     private bool runing=false;
-    private bool runing1=false;
+    private bool bursting=false;
     public LayerMask monster;
     public float radius1;
     public float radius2;
@@ -61,9 +61,9 @@ public class WeibaAttack : PlaySkill
                 StartCoroutine(DotAttacking());
             }
 
-            // From level 4 the burst coroutine starts once; the runing1 flag keeps it from
+            // From level 4 the burst coroutine starts once; the bursting flag keeps it from
             // starting again on later upgrades.
-            if (currentLevel > 3 && !runing1)
+            if (currentLevel > 3 && !bursting)
             {
                 //一定子域伤害一次性伤害
                 StartCoroutine(BigAttacking());
@@ -87,7 +87,7 @@ public class WeibaAttack : PlaySkill
                 {
                     Monster monster = item.GetComponent<Monster>();
                     Vector2 dir = (monster.transform.position - weiba.transform.position);
-                    monster.Damage((int)damage1[currentLevel], dir);
+                    monster.Damage((int)dotDamage[currentLevel], dir);
                     if(!isPlaySound)
                     {
                         isPlaySound = true;
@@ -106,7 +106,7 @@ public class WeibaAttack : PlaySkill
 
     IEnumerator BigAttacking()  //range --x-------x-------x-------x-------x-------x
     {
-        runing1 = true;
+        bursting = true;
         while (true)
         {
             // Cooldown reduction scales the base time, then one second is subtracted for the
@@ -121,7 +121,7 @@ public class WeibaAttack : PlaySkill
                 {
                     Monster monster = item.GetComponent<Monster>();
                     Vector2 dir = (monster.transform.position - weiba.transform.position);
-                    monster.Damage((int)damage2[currentLevel], dir);
+                    monster.Damage((int)bigDamage[currentLevel], dir);
                 }
             }
             PlaySound.mySound.SoundWeiba();

@@ -12,25 +12,25 @@ public class YuanAttack : PlaySkill
     public Animator beng1;
 
     /// <summary>
-    /// The time, freezwtime and damage1 tables are all indexed by currentLevel, from 0 through
+    /// The time, freezeTime and damage tables are all indexed by currentLevel, from 0 through
     /// maxLevel.
     /// </summary>
     float[] time = new float[]
     {
     2,15,14.5f,13f,12.5f,12,11.5f
     };
-    float[] freezwtime = new float[]
+    float[] freezeTime = new float[]
     {
     2, 3, 3.1f, 3.3f, 3.5f, 3.7f, 4
     };
-    float[] damage1 = new float[]
+    float[] damage = new float[]
         {
     0, 10, 15, 20, 25, 30, 40
         };
 
 
     private bool runing=false;
-    private bool runing1=false;
+    private bool bursting=false;
     public LayerMask monster;
     public float radius;
 
@@ -67,11 +67,11 @@ public class YuanAttack : PlaySkill
 
             // From level 4 only the flag is set; the damage step itself runs inside the freeze
             // loop.
-            if (currentLevel > 3 && !runing1)
+            if (currentLevel > 3 && !bursting)
             {
                 //一定子域释放星星
 
-                runing1 = true;
+                bursting = true;
 
 
             }
@@ -94,12 +94,12 @@ public class YuanAttack : PlaySkill
             {
                 if (item != null)
                 {
-                    item.GetComponent<Monster>().StartFreeze(freezwtime[currentLevel]);
+                    item.GetComponent<Monster>().StartFreeze(freezeTime[currentLevel]);
                 }
             }
             PlaySound.mySound.SoundYuan();
             yield return new WaitForSeconds(time[currentLevel]);
-            if (runing1)
+            if (bursting)
             {
 
                 beng1.SetTrigger("run");
@@ -110,7 +110,7 @@ public class YuanAttack : PlaySkill
                 {
                     if (item != null)
                     {
-                        item.GetComponent<Monster>().Damage((int)damage1[currentLevel]);
+                        item.GetComponent<Monster>().Damage((int)damage[currentLevel]);
                     }
                 }
                 PlaySound.mySound.SoundStar();
