@@ -44,26 +44,26 @@ public class PlayerMovement : MonoBehaviour
         Gizmos.color = Color.yellow;
         Gizmos.color = leftCheck ? Color.red : Color.yellow;
         // These gizmos mirror the boxes tested in FixedUpdate, so keep both sets of sizes in step.
-        Gizmos.DrawWireCube(transform.position - width * Vector3.right, new Vector3(depth, height * 2 - depth, 0)); ;
+        Gizmos.DrawWireCube(transform.position - width * Vector3.right, new Vector3(depth, height * 2 - depth, 0));
         Gizmos.color = rightCheck ? Color.red : Color.yellow;
-        Gizmos.DrawWireCube(transform.position + width * Vector3.right, new Vector3(depth, height * 2 - depth, 0)); ;
+        Gizmos.DrawWireCube(transform.position + width * Vector3.right, new Vector3(depth, height * 2 - depth, 0));
         Gizmos.color = upCheck ? Color.red : Color.yellow;
-        Gizmos.DrawWireCube(transform.position + height * Vector3.up, new Vector3(width * 2 - depth, depth, 0)); ;
+        Gizmos.DrawWireCube(transform.position + height * Vector3.up, new Vector3(width * 2 - depth, depth, 0));
         Gizmos.color = downCheck ? Color.red : Color.yellow;
-        Gizmos.DrawWireCube(transform.position - height * Vector3.up, new Vector3(width * 2 - depth, depth, 0)); ;
+        Gizmos.DrawWireCube(transform.position - height * Vector3.up, new Vector3(width * 2 - depth, depth, 0));
     }
 
     private void FixedUpdate()
     {
         // Side boxes are shortened by depth so they end where the top and bottom boxes begin.
         leftCheck = Physics2D.OverlapBox((Vector2)transform.position - width * Vector2.right, new Vector2(depth, height * 2 - depth),
-            0, wallCheck) != null ? true : false;
+            0, wallCheck) != null;
         rightCheck = Physics2D.OverlapBox((Vector2)transform.position + width * Vector2.right, new Vector2(depth, height * 2 - depth),
-            0, wallCheck) != null ? true : false;
+            0, wallCheck) != null;
         upCheck = Physics2D.OverlapBox((Vector2)transform.position + height * Vector2.up, new Vector2(width * 2 - depth, depth),
-            0, wallCheck) != null ? true : false;
+            0, wallCheck) != null;
         downCheck = Physics2D.OverlapBox((Vector2)transform.position - height * Vector2.up, new Vector2(width * 2 - depth, depth),
-            0, wallCheck) != null ? true : false;
+            0, wallCheck) != null;
         Movement();
     }
 
@@ -91,11 +91,8 @@ public class PlayerMovement : MonoBehaviour
             if (inputAxis.y < 0) inputAxis.y = 0;
         }
         // Speed is a percentage stat, so speed 5 with Speed 120 gives 6 units per second.
-        Vector3 temp = new Vector3(inputAxis.x, inputAxis.y, 0) * speed * (playManager.Speed / 100f);
-        currentSpeed = temp;
-        Vector3 speedPosition = temp* Time.fixedDeltaTime;
-        Vector3 nowPosition = transform.position;
-        transform.position = nowPosition + speedPosition;
+        currentSpeed = new Vector3(inputAxis.x, inputAxis.y, 0) * speed * (playManager.Speed / 100f);
+        transform.position += currentSpeed * Time.fixedDeltaTime;
 
 
     }
