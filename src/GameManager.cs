@@ -81,11 +81,11 @@ public class GameManager : MonoBehaviour
                 PauseGame();
             }
             SetExp();
-            GameUI.gameUI.SetSlider((float)currentExp /(float)currentMaxExp);
-            GameUI.gameUI.SetLV((int)level);
+            GameUI.gameUI.SetSlider((float)currentExp / currentMaxExp);
+            GameUI.gameUI.SetLV(level);
             if(level >= maxlevel)
             {
-                GameUI.gameUI.SetLV((int)level,"max");
+                GameUI.gameUI.SetLV(level,"max");
             }
         }
     }

@@ -44,7 +44,7 @@ public class GenerRateEnemy : MonoBehaviour
                 GameObject copy = GameObject.Instantiate(prefab, transform);
 
                 // 设置角度和产生位置
-                float angle = Mathf.PI * 2f * (i / (float)count);
+                float angle = Mathf.PI * 2f * (i / count);
                 Vector3 position = target.position + new Vector3(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius, 0f);
                 copy.transform.position = position;
                 // The 0.1 s wait between spawns spreads them over several frames.

@@ -92,7 +92,7 @@ public class GrabAttack : PlaySkill
     public void Grabbing(Transform tip)
     {
         // The radius scales with DamageRange, so radius 1 at 120 becomes 1.2 units.
-        Collider2D[] colliders = Physics2D.OverlapCircleAll((Vector2)tip.position-offset, radius[currentLevel] * ((float)player.DamageRange/100f), monster);
+        Collider2D[] colliders = Physics2D.OverlapCircleAll((Vector2)tip.position-offset, radius[currentLevel] * (player.DamageRange/100f), monster);
         bool canPlaySound = false;
         foreach (Collider2D collider in colliders)
         {
@@ -103,7 +103,7 @@ public class GrabAttack : PlaySkill
                 {
                     // Damage is truncated to int, so 8 at 110 gives 8. Knockback goes opposite to
                     // monster.forward.
-                    monster.Damage((int)(damage[currentLevel] * ((float)player.DamagePercent/100f)), monster.forward*-1f);
+                    monster.Damage((int)(damage[currentLevel] * (player.DamagePercent/100f)), monster.forward*-1f);
                     if(!canPlaySound){
                         canPlaySound = true;
                     }

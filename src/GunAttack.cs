@@ -69,7 +69,7 @@ public class GunAttack : PlaySkill
                 gunSingles[i].transform.position = t[i].position;
                 // At level 5 this is 1 - 10/100 = 0.9 with damage 10. Player stats are not applied
                 // here.
-                gunSingles[i].SetGun((1f - (float)cooldownPercent[currentLevel]/100f),damage[currentLevel]);
+                gunSingles[i].SetGun((1f - cooldownPercent[currentLevel]/100f),damage[currentLevel]);
             }
         }
     }

@@ -197,7 +197,7 @@ public class Monster : MonoBehaviour
             Destroy(gameObject, 1);
             if (exp != null)
             {
-                Instantiate<GameObject>(exp, transform.position, Quaternion.identity);
+                Instantiate(exp, transform.position, Quaternion.identity);
             }
         }
     }

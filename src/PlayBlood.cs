@@ -60,7 +60,7 @@ public class PlayBlood : MonoBehaviour
                 blood1.SetBlood(playManager.health - blood, playAnimator.right);
                 playManager.Damage(playManager.health - blood);
                 // The bar fill treats 100 as full health, so 75 health gives a fill of 0.75.
-                GameUI.gameUI.SetBlood((float)playManager.health / 100f);
+                GameUI.gameUI.SetBlood(playManager.health / 100f);
             }
         }
     }

@@ -71,11 +71,11 @@ public class SkillNormalAttack : PlaySkill
                 {
                     // Scale is (DamageRange + flagScalePercent) / 100, so 100 + 10 gives 1.1;
                     // speed is built the same way.
-                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) /100f);
+                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) /100f);
                 }
                 else
                 {
-                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) / 100f);
+                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) / 100f);
                 }
             }
         }else if(currentLevel >1)
@@ -86,11 +86,11 @@ public class SkillNormalAttack : PlaySkill
             FlyFlag flyFlag2 = flag2.GetComponent<FlyFlag>();
             if (flyFlag1 != null)
             {
-                flyFlag1.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) /100f);
+                flyFlag1.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) /100f);
             }
             if (flyFlag2 != null)
             {
-                flyFlag2.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, ((float)player.DamageRange + (float)flagScalePercent[currentLevel]) / 100f, ((float)(player.FlySpeedPercent + speedpercent[currentLevel])) / 100f);
+                flyFlag2.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) / 100f);
             }
         }
         // Plays one sound per volley.

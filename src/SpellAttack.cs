@@ -43,8 +43,8 @@ public class SpellAttack : PlaySkill
     {
         // Cached here and read by SpellRotation when it next casts; level 2 at 150 gives 5 × 1.5 =
         // 7.5. Set before the loop starts, as its first cast reads them at once.
-        currentDamage = damage[currentLevel] * ((float)player.DamagePercent / 100f);
-        currentSize = size[currentLevel] * ((float)player.DamageRange / 100f);
+        currentDamage = damage[currentLevel] * (player.DamagePercent / 100f);
+        currentSize = size[currentLevel] * (player.DamageRange / 100f);
 
         if (!runing && currentLevel > 0)
         {
@@ -58,7 +58,7 @@ public class SpellAttack : PlaySkill
         while (true)
         {
             // cooderTime 3 with a reduction of 20 gives 2.4 s.
-            float cycle = cooderTime * (1 - ((float)player.CooldownReductionPercent / 100f));
+            float cycle = cooderTime * (1 - player.CooldownReductionPercent / 100f);
             float time = 0;
             // spells must have at least currentLevel entries.
             for(int i = 0; i < currentLevel; i++)

@@ -38,8 +38,8 @@ public class Weiba : MonoBehaviour
         #endregion
         if (following)
         {
-            Vector3 moveDir = ((Vector3)vector.normalized) * speed * Time.deltaTime;
-            transform.position += (Vector3)moveDir;
+            Vector3 moveDir = vector.normalized * speed * Time.deltaTime;
+            transform.position += moveDir;
         }
         // The facePoint offset grows with distance and is capped at 1, so a distance of 1 gives
         // 0.5.
