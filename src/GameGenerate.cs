@@ -9,8 +9,8 @@ public class GameGenerate : MonoBehaviour
     public PlayManager playManager;
     public float radius;
     int count = 15; //一圈生成数量
-    int baowe;
-    int guaiqun;
+    int lastChests;
+    int lastSwarms;
     bool boss;
 
     private void Awake()
@@ -68,9 +68,9 @@ public class GameGenerate : MonoBehaviour
             int chests = (int)GameManager.gameManager.timeInGame / 300;
             // Once per 300 seconds reached, a full ring of emey_sub[1] appears, and each is
             // removed after 10 seconds.
-            if (chests > baowe)
+            if (chests > lastChests)
             {
-                baowe = chests;
+                lastChests = chests;
                 // This local count of 30 shadows the 15-point field within this block.
                 int count = 30;
                 for (int i = 0; i < count; ++i)
@@ -100,9 +100,9 @@ public class GameGenerate : MonoBehaviour
             #region 怪群生成
             int swarms=(int)GameManager.gameManager.timeInGame / 170;
             // Every 170 seconds, 30 emey_sub[0] spawn at the same random point, 0.1 s apart.
-            if(swarms > guaiqun)
+            if(swarms > lastSwarms)
             {
-                guaiqun = swarms;
+                lastSwarms = swarms;
                 int count = 30;
                 //这些怪物从一个随机点生成
                 int point = Random.Range(0, count);

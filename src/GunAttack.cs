@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level n activates the first n guns and moves them to layout gunPosi[n-1].
+/// Level n activates the first n guns and moves them to layout gunPositions[n-1].
 /// </summary>
 public class GunAttack : PlaySkill
 {
@@ -14,7 +14,7 @@ public class GunAttack : PlaySkill
     public Transform[] gunPosition4;
     public Transform[] gunPosition5;
     public Transform[] gunPosition6;
-    Transform[][] gunPosi;
+    Transform[][] gunPositions;
     public float gunTime;//冷却时间
     /// <summary>
     /// Indexed by currentLevel; level 3 gives a cooldown multiplier of 0.95.
@@ -26,7 +26,7 @@ public class GunAttack : PlaySkill
     // Start is called before the first frame update
     void Start()
     {
-        gunPosi = new Transform[][] { gunPosition1, gunPosition2, gunPosition3 
+        gunPositions = new Transform[][] { gunPosition1, gunPosition2, gunPosition3 
             , gunPosition4 , gunPosition5 , gunPosition6 };
         SetGrade();
     }
@@ -54,7 +54,7 @@ public class GunAttack : PlaySkill
         // At level 0 nothing changes, and the guns stay as placed in the scene.
         if(currentLevel > 0&&currentLevel<=maxLevel)
         {
-            Transform[] t = gunPosi[currentLevel -1];
+            Transform[] layout = gunPositions[currentLevel -1];
             for (int i = 0; i < currentLevel; i++)
             {
                 if (!gunSingles[i].gameObject.activeInHierarchy)
@@ -64,9 +64,9 @@ public class GunAttack : PlaySkill
             }
             // Loops over the layout length, so gunSingles needs at least as many entries as the
             // largest layout.
-            for (int i = 0; i < t.Length; i++)
+            for (int i = 0; i < layout.Length; i++)
             {
-                gunSingles[i].transform.position = t[i].position;
+                gunSingles[i].transform.position = layout[i].position;
                 // At level 5 this is 1 - 10/100 = 0.9 with damage 10. Player stats are not applied
                 // here.
                 gunSingles[i].SetGun((1f - cooldownPercent[currentLevel]/100f),damage[currentLevel]);

@@ -19,7 +19,7 @@ public class SkillNormalAttack : PlaySkill
     /// </summary>
     int[] cooldownPercent = new int[] { 0, 0, 0, 5, 5, 10, 10 };//减少cd
     float[] damage = new float[] { 0, 5, 5, 8, 8, 10, 10 };
-    float[] speedpercent = new float[] { 0, 0, 5, 5, 5, 10, 10 };
+    float[] speedPercent = new float[] { 0, 0, 5, 5, 5, 10, 10 };
     float[] flagScalePercent = new float[] { 0, 0, 0, 5, 10, 12, 15 };
 
     // Start is called before the first frame update
@@ -71,11 +71,11 @@ public class SkillNormalAttack : PlaySkill
                 {
                     // Scale is (DamageRange + flagScalePercent) / 100, so 100 + 10 gives 1.1;
                     // speed is built the same way.
-                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) /100f);
+                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedPercent[currentLevel]) /100f);
                 }
                 else
                 {
-                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) / 100f);
+                    flyFlag.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedPercent[currentLevel]) / 100f);
                 }
             }
         }else if(currentLevel >1)
@@ -86,11 +86,11 @@ public class SkillNormalAttack : PlaySkill
             FlyFlag flyFlag2 = flag2.GetComponent<FlyFlag>();
             if (flyFlag1 != null)
             {
-                flyFlag1.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) /100f);
+                flyFlag1.SetFlag(damage[currentLevel], flyTime, Vector2.right * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedPercent[currentLevel]) /100f);
             }
             if (flyFlag2 != null)
             {
-                flyFlag2.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedpercent[currentLevel]) / 100f);
+                flyFlag2.SetFlag(damage[currentLevel], flyTime, Vector2.left * speed, (player.DamageRange + flagScalePercent[currentLevel]) / 100f, (player.FlySpeedPercent + speedPercent[currentLevel]) / 100f);
             }
         }
         // Plays one sound per volley.
