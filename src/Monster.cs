@@ -214,12 +214,12 @@ public class Monster : MonoBehaviour
         repulseForward = direction;
     }
 
-    public void StartFreeze(float tim)
+    public void StartFreeze(float seconds)
     {
         // A monster that is already frozen or has no player is skipped, so freezes don't stack.
         if (canMove)
         {
-            StartCoroutine(Freeze(tim));
+            StartCoroutine(Freeze(seconds));
         }
     }
 
